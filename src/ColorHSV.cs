@@ -26,6 +26,7 @@ internal class ColorHSV {
 	}
 
 	public ColorHSV(Color color) {
+		this.a = color.a;
 
 		float min = Mathf.Min(Mathf.Min(color.r, color.g), color.b);    //Min. value of RGB
 		float max = Mathf.Max(Mathf.Max(color.r, color.g), color.b);    //Max. value of RGB

@@ -13,6 +13,8 @@ public interface IBaseState<T> where T : EventArgs
 	void EndExit();
 }
 
+public interface IState : IBaseState<StateBeginExitEventArgs> {}
+
 public interface IStateMachine
 {
 	IEnumerable Execute();

@@ -13,13 +13,14 @@ public class TimeBaseView : MonoBehaviour
 	public string 		activeFrom = string.Empty;
 	public string		dateFormat = "dd.MM.yyyy";
 	public GameObject	viewToOn;
+	public string		timeServerURL = "http://nist.time.gov/actualtime.cgi?lzbc=siqm9b";
 
 	void Start () 
 	{
 		if (this.activeFrom.Length == 0) {
 			return;
 		}
-		ObservableWWW.Get("http://nist.time.gov/actualtime.cgi?lzbc=siqm9b")
+		ObservableWWW.Get(this.timeServerURL)
 			.Subscribe( result =>
 				{
 					var matches = Regex.Match(result, @"(?<=\btime="")[^""]*");

@@ -46,6 +46,7 @@ namespace SylaVio {
         analytic = new GameAnalyticsImpl();
         analytic.AddHandler(unityAnalyticHandler);
         analytic.AddHandler(appMetricaHandler);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => OnSceneWasLoaded(scene.name);
     }
 
         public void OnAdCommercialLoaded()

@@ -1,0 +1,5 @@
+namespace SylaVio {
+	public interface ICommon {
+		GameAnalytics GetGameAnalytics();
+	}
+}
