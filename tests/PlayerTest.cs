@@ -14,7 +14,9 @@ using Xunit;
 public abstract class PlayerTest {
 	protected List<string> log = new List<string>();
 
-	protected PlayerTest() {
+	protected PlayerTest() { Restart(); }
+
+	protected void Restart() {
 		Player.Reset();
 		Application.logMessageReceived += (message, stackTrace, type) => { lock (log) log.Add(message); };
 		foreach (string file in Directory.GetFiles(Application.persistentDataPath)) File.Delete(file);
