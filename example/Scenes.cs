@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// are kept under the inactive "prefabs" root, so only their clones wake.
 /// </summary>
 internal static class Scenes {
-	public const string bundleId = "com.sylavio.borodach2";
+	public const string bundleId = "com.example.game";
 	public static string itemsURL = "";
 	public static string timeURL = "";
 
@@ -89,7 +89,7 @@ internal static class Scenes {
 		GlobalVariables.vars.Clear();
 		GlobalVariables.vars.Add(new GVar { id = 1, val = 42 });
 
-		GameObject player = Node("player", null, typeof(AudioSource), typeof(AnimationEvents), typeof(BaseAnimationEvent), typeof(ParticleAnimationEvent), typeof(ObjectScaler));
+		GameObject player = Node("player", null, typeof(AudioSource), typeof(AnimationEvents), typeof(ObjectScaler));
 		AnimationEvents events = player.GetComponent<AnimationEvents>();
 		events.mainAudioSource = player.GetComponent<AudioSource>();
 		events.step1 = Clip("step1");
@@ -104,14 +104,15 @@ internal static class Scenes {
 		Node("star1", events.stars_particle_container.transform, typeof(ParticleSystem));
 		Node("star2", events.stars_particle_container.transform, typeof(ParticleSystem));
 		Hidden("star3", events.stars_particle_container.transform, typeof(ParticleSystem));
-		BaseAnimationEvent sounds = player.GetComponent<BaseAnimationEvent>();
+		GameObject effects = Node("effects", player.transform, typeof(BaseAnimationEvent), typeof(ParticleAnimationEvent));
+		BaseAnimationEvent sounds = effects.GetComponent<BaseAnimationEvent>();
 		sounds.mainAudioSource = events.mainAudioSource;
 		sounds.audioClips = new[] { new AnimationAudioStruct { name = "jump", clip = Clip("jump"), volume = 0.5f } };
-		player.GetComponent<ParticleAnimationEvent>().particles = new[] { new AnimationParticleStruct { name = "spray", particleSystem = events.spraypaint_particle } };
+		effects.GetComponent<ParticleAnimationEvent>().particles = new[] { new AnimationParticleStruct { name = "spray", particleSystem = events.spraypaint_particle } };
 		ObjectScaler scaler = player.GetComponent<ObjectScaler>();
 		scaler.startPos = 0;
 		scaler.endPos = 10;
-		scaler.endScale = new Vector3(0.5f, 0.5f, 0.5f);
+		scaler.startScale = new Vector3(0.5f, 0.5f, 0.5f);
 
 		GameObject camera = Node("camera", null, typeof(Camera), typeof(CameraFollow), typeof(CameraSizeAdopter), typeof(MainCamera));
 		camera.transform.position = new Vector3(0, 0, -10);
