@@ -18,6 +18,7 @@ internal static class Program {
 		Scenes.timeURL = args.Length > 1 ? args[1] : "";
 		Scenes.Register();
 		SceneManager.LoadScene("Menu");
+		Player.Run(0.1f);
 
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		new Thread(() => {
@@ -26,7 +27,7 @@ internal static class Program {
 		}) { IsBackground = true }.Start();
 
 		while (Application.isPlaying) {
-			if (lines.TryTake(out string line)) {
+			while (Application.isPlaying && lines.TryTake(out string line)) {
 				Console.WriteLine("> " + line);
 				Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 			}

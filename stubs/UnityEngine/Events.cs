@@ -17,19 +17,15 @@ namespace UnityEngine.Events {
 				copy.calls.Add(d.Target is Object o && map.TryGetValue(o, out object target) ? Delegate.CreateDelegate(d.GetType(), target, d.Method) : d);
 			return copy;
 		}
-
-		protected void InvokeAll(params object[] args) {
-			foreach (Delegate d in calls.ToArray()) d.DynamicInvoke(args);
-		}
 	}
 
 	public class UnityEvent : UnityEventBase {
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void Invoke() { InvokeAll(); }
+		public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase {
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void Invoke(T0 arg0) { InvokeAll(arg0); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in calls.ToArray()) call(arg0); }
 	}
 }
