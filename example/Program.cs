@@ -39,18 +39,17 @@ internal static class Program {
 	static void Command(string[] words) {
 		if (words.Length == 0) return;
 		try {
-			GameObject go = words.Length > 1 && words[0] != "install" && words[0] != "wait" && words[0] != "key" ? Find(words[1]) : null;
 			switch (words[0]) {
 			case "tap":
-				Button button = go.GetComponent<Button>();
+				Button button = Find(words[1]).GetComponent<Button>();
 				if (button.interactable) button.onClick.Invoke();
 				else Console.WriteLine(words[1] + " is not interactable");
 				break;
 			case "key": Input.Hold(Enum.Parse<KeyCode>(words[1]), 5); break;
-			case "send": go.SendMessage(words[2], words.Length > 3 ? Arg(words[3]) : null); break;
-			case "move": go.transform.position = new Vector3(Num(words[2]), Num(words[3]), Num(words[4])); break;
+			case "send": Find(words[1]).SendMessage(words[2], words.Length > 3 ? Arg(words[3]) : null); break;
+			case "move": Find(words[1]).transform.position = new Vector3(Num(words[2]), Num(words[3]), Num(words[4])); break;
 			case "install": Android.installed.Add(words[1]); break;
-			case "show": Show(go); break;
+			case "show": Show(Find(words[1])); break;
 			case "wait": Player.Run(Num(words[1])); break;
 			case "quit": Application.Quit(); break;
 			default: Console.WriteLine("unknown command: " + words[0]); break;

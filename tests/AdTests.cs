@@ -4,6 +4,7 @@ using AC;
 using AppodealAds.Unity.Api;
 using SylaVio;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class AdTests : PlayerTest, AdCommercialListener {
@@ -69,7 +70,9 @@ public class AdTests : PlayerTest, AdCommercialListener {
 		Assert.False(new ActionAppodealLoaded().CheckCondition());
 
 		Restart();
-		Load("Game");
+		SceneManager.LoadScene("Menu");
+		Player.Frame();
+		Assert.Null(Common.Instance.GetAdCommercial());
 		Assert.False(new ActionAppodealLoaded().CheckCondition());
 		Assert.Contains(log, l => l.StartsWith("ActionAppodealLoaded: "));
 	}

@@ -102,6 +102,13 @@ public class SceneTests : PlayerTest {
 		Player.Run(0.2f);
 		Assert.True((camera.position - new Vector3(2, 1.75f, -10)).magnitude < 0.01f);
 
+		GameObject follower = new GameObject("follower", typeof(Camera), typeof(CameraFollow));
+		follower.GetComponent<CameraFollow>().target = GameObject.Find("player").transform;
+		follower.GetComponent<CameraFollow>().offsetValue = new Vector2(1, 0);
+		follower.SetActive(false);
+		follower.SetActive(true);
+		Until(() => (follower.transform.position - new Vector3(1, 1.75f, 0)).magnitude < 0.11f, 3);
+
 		Woken("lost", typeof(Camera), typeof(CameraFollow));
 		Player.Frame();
 		Assert.True(Logged("UnityException: Camera follow doesn't have target!"));

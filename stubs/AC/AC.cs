@@ -103,8 +103,7 @@ namespace AC {
 
 	public struct SceneInfo {
 		public string name;
-		public int number;
-		public SceneInfo(ChooseSceneBy chooseSceneBy, string name, int number) { this.name = name; this.number = number; }
+		public SceneInfo(ChooseSceneBy chooseSceneBy, string name, int number) { this.name = name; }
 	}
 
 	public class SceneChanger {

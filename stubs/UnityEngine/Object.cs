@@ -44,7 +44,6 @@ namespace UnityEngine {
 		internal bool keep;
 		bool m_Active = true;
 
-		public GameObject() : this("New Game Object") {}
 		// A Transform subtype among the types (RectTransform) becomes the object's transform.
 		public GameObject(string name, params Type[] types) {
 			this.name = name;
@@ -55,7 +54,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return !destroyed && m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -114,8 +112,6 @@ namespace UnityEngine {
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
 
 	public class Transform : Component {

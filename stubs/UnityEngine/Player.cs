@@ -16,7 +16,7 @@ namespace UnityEngine {
 		internal static string pendingScene;
 		internal static Stopwatch clock = Stopwatch.StartNew();
 		static List<Coroutine> coroutines = new List<Coroutine>();
-		public static int frameCount { get; private set; }
+		static int frameCount;
 
 		public static void AddScene(string name, System.Action build) { scenes[name] = build; }
 

@@ -6,7 +6,7 @@ namespace UnityEngine.SceneManagement {
 		public string name { get; internal set; }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public static class SceneManager {
 		public static UnityAction<Scene, LoadSceneMode> sceneLoaded;

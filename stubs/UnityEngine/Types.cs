@@ -99,7 +99,7 @@ namespace UnityEngine {
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input {
 		internal static Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();
@@ -111,7 +111,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, LinuxEditor }
+	public enum RuntimePlatform { Android, LinuxPlayer }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Application {
