@@ -70,7 +70,6 @@ namespace UnityEngine {
 			components.Add(c);
 			return c;
 		}
-		public T AddComponent<T>() where T : Component { return (T)Attach((Component)Activator.CreateInstance(typeof(T), true)); }
 		public T GetComponent<T>() {
 			foreach (Component c in components) if (c is T t) return t;
 			return default(T);
