@@ -32,6 +32,9 @@ internal class AndroidAppLauncherHandler : AppLauncherHandler {
 
 			Debug.Log (e.Message);
 			OpenStore (item);
+			jc.Dispose();
+			currentActivity.Dispose();
+			pm.Dispose();
 
 		}
 	}

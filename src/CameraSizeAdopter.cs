@@ -19,7 +19,7 @@ public class CameraSizeAdopter : MonoBehaviour
         res = Screen.currentResolution;
         var aspectRatio = Convert.ToSingle( res.width) / Convert.ToSingle(res.height);
         // Any ratio that does not match this value within float tolerance gets sizeFor16to10.
-        if (Mathf.Approximately (aspectRatio, 1.33333337f)) {
+        if (Mathf.Approximately (aspectRatio, 1.5f)) {
             _camera.orthographicSize = sizeFor3to2;
         }
         else {

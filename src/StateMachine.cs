@@ -4,6 +4,7 @@ public class StateMachine : IStateMachine {
 
 	IState state, nextState;
 	IStateTransition transition;
+	bool exitRequested;
 
 	/// <summary>
 	/// The setter subscribes and calls BeginEnter. The initial state then finishes entering at once
@@ -22,12 +23,13 @@ public class StateMachine : IStateMachine {
 			IEnumerator stateSteps = state.Execute().GetEnumerator();
 			// A transition requested mid-state is seen before the next step, and the state's
 			// remaining steps are skipped.
-			while(transition == null && stateSteps.MoveNext())
+			while(!exitRequested && stateSteps.MoveNext())
 				yield return stateSteps.Current;
 
 			// Wait while transitioning
-			while(transition == null)
+			while(!exitRequested)
 				yield return null;
+			exitRequested = false;
 
 			// Unsubscribes so that later exit requests from the old state are ignored.
 			state.OnBeginExit -= HandleStateBeginExit;
@@ -63,6 +65,7 @@ public class StateMachine : IStateMachine {
 	{
 		nextState = e.NextState;
 		transition = e.Transition;
+		exitRequested = true;
 	}
 
 }

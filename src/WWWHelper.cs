@@ -13,7 +13,7 @@ class WWWHelper
 
 	static IEnumerator GetWWWCore(string url, IObserver<string> observer, CancellationToken cancellationToken)
 	{
-		var www = new WWW(url);
+		using var www = new WWW(url);
 		while (!www.isDone && !cancellationToken.IsCancellationRequested)
 		{
 			yield return null;

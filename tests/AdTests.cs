@@ -19,15 +19,17 @@ public class AdTests : PlayerTest, AdCommercialListener {
 	static string Event(string action, long value = 0) { return "[AppMetrica] " + action + " {Category=Ad, Desctiption=, Value=" + value + "}"; }
 
 	[Fact]
-	public void ShowAdActionWaitsShowsAndEndsWhenTheAdCloses() {
+	public void ShowAdActionWaitsShowsEndsWhenTheAdFinishesAndRunsAgain() {
 		LoadGame();
 		ActionAppodeal action = (ActionAppodeal)Actions.actions[2];
 		Actions.Interact();
-		Until(() => Logged(Event("Finished")));
+		Until(() => Logged(Event("Closed")));
 		Assert.True(log.IndexOf(Event("Show")) < log.IndexOf("[Appodeal] ad shown: non-skippable video"));
-		Assert.True(log.IndexOf(Event("Shown")) < log.IndexOf(Event("Closed")));
-		Assert.True(log.IndexOf(Event("Closed")) < log.IndexOf(Event("Finished")));
+		Assert.True(log.IndexOf(Event("Shown")) < log.IndexOf(Event("Finished")));
+		Assert.True(log.IndexOf(Event("Finished")) < log.IndexOf(Event("Closed")));
 		Assert.False(action.isRunning);
+		Actions.Interact();
+		Until(() => Count("[Appodeal] ad shown: non-skippable video") == 2);
 	}
 
 	[Fact]
@@ -38,6 +40,7 @@ public class AdTests : PlayerTest, AdCommercialListener {
 		Assert.Equal(0.5f, action.Run());
 		for (int i = 0; i < 16; i++) Assert.Equal(1f, action.Run());
 		Assert.Equal(0f, action.Run());
+		Assert.Equal(0.5f, action.Run());
 		Assert.False(Logged("[Appodeal] ad shown: non-skippable video"));
 
 		Common common = Common.Instance;
@@ -57,6 +60,7 @@ public class AdTests : PlayerTest, AdCommercialListener {
 		ActionAppodeal skipping = new ActionAppodeal { useValue = BoolValue.True };
 		skipping.Run();
 		Assert.Equal(0f, skipping.Run());
+		Assert.Equal(0.5f, skipping.Run());
 		Assert.Equal(1, Count("[Appodeal] ad shown: non-skippable video"));
 	}
 
@@ -89,13 +93,13 @@ public class AdTests : PlayerTest, AdCommercialListener {
 		AppodealNonSkipCommercialHandler free = new AppodealNonSkipCommercialHandler("key", this, 0.9f);
 		free.Show();
 		Assert.True(free.canShow());
-		Assert.Equal(new[] { "Loaded", "Shown", "Closed", "Finished", "Loaded", "Shown", "Closed", "Finished", "Loaded" }, heard);
+		Assert.Equal(new[] { "Loaded", "Shown", "Finished", "Closed", "Loaded", "Shown", "Finished", "Closed", "Loaded" }, heard);
 
 		heard.Clear();
 		AppodealSkipCommercialHandler skip = new AppodealSkipCommercialHandler("key", this);
 		skip.Init();
 		skip.Show();
-		Assert.Equal(new[] { "Loaded", "Shown", "Finished", "Loaded", "Loaded" }, heard);
+		Assert.Equal(new[] { "Loaded", "Shown", "Finished", "Closed", "Loaded" }, heard);
 		heard.Clear();
 		new EditorCommercialHandler(this).Show();
 		Assert.Equal(new[] { "Closed" }, heard);

@@ -41,7 +41,7 @@ public class CoreTests : PlayerTest {
 		steps.MoveNext();
 		Assert.Equal(new[] { "Transition.Exit", "a.EndExit", "b.BeginEnter", "Transition.Enter", "b.EndEnter" }, trace);
 		Assert.Equal("b1", steps.Current);
-		b.Exit(null, new Transition());
+		b.Exit(null, null);
 		Assert.False(steps.MoveNext());
 	}
 

@@ -25,9 +25,12 @@ public class SceneTests : PlayerTest {
 		Player.Run(0.1f);
 		Assert.False(exit.activeSelf);
 		Player.Run(0.2f);
-		Input.Hold(KeyCode.Escape, 1);
-		Player.Frame();
+		int clicks = 0;
+		Get<AndroidTools.BackButton>("common").onClick.AddListener(() => clicks++);
+		Input.Hold(KeyCode.Escape, 3);
+		for (int i = 0; i < 3; i++) Player.Frame();
 		Assert.True(exit.activeSelf);
+		Assert.Equal(1, clicks);
 		Tap("common/exit/no");
 		Assert.False(exit.activeSelf);
 		exit.SetActive(true);
@@ -116,7 +119,7 @@ public class SceneTests : PlayerTest {
 
 	[Fact]
 	public void CameraSizeFollowsTheScreensAspect() {
-		Screen.SetResolution(1024, 768, true);
+		Screen.SetResolution(1620, 1080, true);
 		LoadGame();
 		Assert.Equal(6, Get<Camera>("camera").orthographicSize);
 		Restart();

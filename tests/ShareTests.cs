@@ -90,7 +90,7 @@ public class ShareTests : PlayerTest {
 		Load("Menu");
 		Tap("items/shareButton");
 		Player.Frame();
-		Assert.Contains(log, l => l.StartsWith("[Android] startActivity action=android.intent.action.SEND type=image/* extras={android.intent.extra.TEXT=")
+		Assert.Contains(log, l => l.StartsWith("[Android] startActivity action=android.intent.action.SEND type=text/plain extras={android.intent.extra.TEXT=")
 			&& l.EndsWith("\nhttps://play.google.com/store/apps/details?id=" + Scenes.bundleId + "}"));
 	}
 

@@ -77,6 +77,7 @@ namespace AC
                 if (adCommercial == null)
                 {
                     tryCount = 17;
+                    started = false;
                     Debug.Log("Init");
                     adCommercial = Common.Instance.GetAdCommercial();
                     Common.Instance.SetCommercialListener(this);
@@ -89,6 +90,7 @@ namespace AC
                     isRunning = true;
                     return 0.5f;
                 }
+                adCommercial = null;
                 return 0;
             }
 			// With useValue true, an ad that cannot show yet is skipped rather than waited for.
@@ -96,6 +98,7 @@ namespace AC
                 Debug.Log("Threshold");
                 Common.Instance.SetCommercialListener(null);
 				isRunning = false;
+				adCommercial = null;
 				return 0;
             }
 			if (!adCommercial.isLoaded ("default") && started == false) {
@@ -112,6 +115,7 @@ namespace AC
                     Debug.Log("End wait");
                     Common.Instance.SetCommercialListener(null);
                     isRunning = false;
+                    adCommercial = null;
                     return 0f;
 				}
 			} else if( started == false) {

@@ -57,9 +57,8 @@ namespace AndroidTools {
 
 			if(!available) return;
 
-			// GetKey is true for every frame the key is held, so onClick can fire on each of those
-			// frames.
-			if(Input.GetKey(KeyCode.Escape)) {
+			// GetKeyDown is true only on the frame the key goes down, so onClick fires once a press.
+			if(Input.GetKeyDown(KeyCode.Escape)) {
 				m_OnClick.Invoke();
 				return;
 			}

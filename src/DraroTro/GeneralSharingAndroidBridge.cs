@@ -14,7 +14,7 @@ namespace DraroTro {
 		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 		// Builds an ACTION_SEND intent with the message as EXTRA_TEXT.
 		intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-		intentObject.Call<AndroidJavaObject>("setType", "image/*");
+		intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message);
 
 

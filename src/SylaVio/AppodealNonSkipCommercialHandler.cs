@@ -92,12 +92,12 @@ namespace SylaVio {
 
 		public void onNonSkippableVideoFinished ()
 		{
-			listener.OnAdCommercialClosed ();
+			listener.OnAdCommercialFinished ();
 		}
 
 		public void onNonSkippableVideoClosed()
 		{
-			listener.OnAdCommercialFinished();
+			listener.OnAdCommercialClosed();
 		}
 	}
 }

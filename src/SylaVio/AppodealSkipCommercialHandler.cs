@@ -35,8 +35,10 @@ namespace SylaVio {
 		/// </summary>
 		public void Show()
 		{
-			if (!isLoaded ())
+			if (!isLoaded ()) {
 				listener.OnAdCommercialFinished ();
+				return;
+			}
 			AppodealAds.Unity.Api.Appodeal.show(videoType);
 		}
 
@@ -53,7 +55,7 @@ namespace SylaVio {
 			listener.OnAdCommercialFinished ();
 		}
 		public void onSkippableVideoClosed () {
-			listener.OnAdCommercialLoaded ();
+			listener.OnAdCommercialClosed ();
 		}
 
 		/// <summary>

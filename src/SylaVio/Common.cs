@@ -58,7 +58,7 @@ namespace SylaVio {
             // Ad SDK callbacks can arrive off Unity's main thread. Posting runs the listener where
             // Unity APIs may be called.
             MainThreadDispatcher.Post(_ => {
-                proxyCommercialListener.OnAdCommercialLoaded();
+                proxyCommercialListener?.OnAdCommercialLoaded();
             }, null);
         }
 
@@ -68,7 +68,7 @@ namespace SylaVio {
                 return;
 
             MainThreadDispatcher.Post(_ => {
-            proxyCommercialListener.OnAdCommercialFailedToLoad();
+            proxyCommercialListener?.OnAdCommercialFailedToLoad();
             }, null);
         }
 
@@ -78,7 +78,7 @@ namespace SylaVio {
                 return;
 
             MainThreadDispatcher.Post(_ => {
-            proxyCommercialListener.OnAdCommercialShown();
+            proxyCommercialListener?.OnAdCommercialShown();
             }, null);
         }
 
@@ -88,7 +88,7 @@ namespace SylaVio {
                 return;
 
             MainThreadDispatcher.Post(_ => {
-            proxyCommercialListener.OnAdCommercialClosed();
+            proxyCommercialListener?.OnAdCommercialClosed();
             }, null);
         }
 
@@ -98,7 +98,7 @@ namespace SylaVio {
                 return;
 
             MainThreadDispatcher.Post(_ => {
-            proxyCommercialListener.OnAdCommercialFinished();
+            proxyCommercialListener?.OnAdCommercialFinished();
             }, null);
         }
 

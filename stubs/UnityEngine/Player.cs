@@ -26,6 +26,7 @@ namespace UnityEngine {
 			pendingScene = null; frameCount = 0; clock.Restart(); Time.time = 0;
 			SceneManagement.SceneManager.sceneLoaded = null;
 			Input.held.Clear();
+			Input.Tick();
 			Screen.SetResolution(1920, 1080, true);
 			Application.platform = RuntimePlatform.Android; Application.isPlaying = true; Application.ClearLogListeners();
 			Android.installed.Clear();

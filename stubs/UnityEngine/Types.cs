@@ -103,10 +103,15 @@ namespace UnityEngine {
 
 	public static class Input {
 		internal static Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();
-		public static bool GetKey(KeyCode key) { return held.ContainsKey(key); }
-		// Stand-in only: the host holds a key down for a number of frames.
-		public static void Hold(KeyCode key, int frames) { held[key] = frames; }
+		static HashSet<KeyCode> down = new HashSet<KeyCode>();
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		// Stand-in only: the host holds a key down for a number of frames; it goes down on the first.
+		public static void Hold(KeyCode key, int frames) {
+			if (!held.ContainsKey(key)) down.Add(key);
+			held[key] = frames;
+		}
 		internal static void Tick() {
+			down.Clear();
 			foreach (KeyCode key in new List<KeyCode>(held.Keys)) if (--held[key] <= 0) held.Remove(key);
 		}
 	}
