@@ -14,9 +14,8 @@ public class CameraSizeAdopter : MonoBehaviour
             this.enabled = false;
             throw new UnityException("Camera is null");
         }
-        Resolution res = new Resolution();
         // currentResolution is the display's resolution, not the size of the game view.
-        res = Screen.currentResolution;
+        Resolution res = Screen.currentResolution;
         var aspectRatio = Convert.ToSingle( res.width) / Convert.ToSingle(res.height);
         // Any ratio that does not match this value within float tolerance gets sizeFor16to10.
         if (Mathf.Approximately (aspectRatio, 1.5f)) {

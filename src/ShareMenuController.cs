@@ -37,7 +37,7 @@ public class ShareMenuController : MonoBehaviour
 		// continue panel is shown.
 		if (!SaveSystem.DoesSaveExist(0)) {
 			((ICommon)FRSingleton<Common>.Instance).GetGameAnalytics().LogEvent("GamePlay", "New Game");
-			var loading = GameObject.Instantiate(this.loadingGO, this.transform);
+			GameObject.Instantiate(this.loadingGO, this.transform);
 			KickStarter.sceneChanger.ChangeScene( new SceneInfo(ChooseSceneBy.Name, this.gameSceneName, 0), true, false);
 		}
 		else {
@@ -50,12 +50,12 @@ public class ShareMenuController : MonoBehaviour
 
 			continueButton.onClick.AddListener( () => {
 				((ICommon)FRSingleton<Common>.Instance).GetGameAnalytics().LogEvent("GamePlay", "Continue Game");
-				var loading = GameObject.Instantiate(this.loadingGO, this.transform);
+				GameObject.Instantiate(this.loadingGO, this.transform);
 				SaveSystem.LoadAutoSave();
 			});
 
 			newGameButton.onClick.AddListener( () => {
-				var loading = GameObject.Instantiate(this.loadingGO, this.transform);
+				GameObject.Instantiate(this.loadingGO, this.transform);
 				((ICommon)FRSingleton<Common>.Instance).GetGameAnalytics().LogEvent("GamePlay", "Restart Game");
 				// Deletes save 0 before loading, so the next menu visit starts a new game
 				// directly.
@@ -76,7 +76,7 @@ public class ShareMenuController : MonoBehaviour
 
 	IEnumerator LoadingSceneCoroutine(string sceneName)
 	{
-		GameObject go = GameObject.Instantiate (this.loadingGO, this.transform);
+		GameObject.Instantiate (this.loadingGO, this.transform);
 		// Waiting for the end of the frame lets the loading view render before the synchronous
 		// LoadScene blocks.
 		yield return new WaitForEndOfFrame();

@@ -23,12 +23,11 @@ public class TimeBaseView : MonoBehaviour
 		ObservableWWW.Get(this.timeServerURL)
 			.Subscribe( result =>
 				{
-					var matches = Regex.Match(result, @"(?<=\btime="")[^""]*");
+					var match = Regex.Match(result, @"(?<=\btime="")[^""]*");
 					// The time value is treated as microseconds since the Unix epoch: 1,000,000
 					// becomes 1000 ms, one second after the epoch.
-					double milliseconds = Convert.ToInt64(matches.Value) / 1000.0;
-					DateTime dateTime = DateTime.MinValue;
-					dateTime = new DateTime (1970, 1, 1).AddMilliseconds (milliseconds).ToLocalTime ();
+					double milliseconds = Convert.ToInt64(match.Value) / 1000.0;
+					DateTime dateTime = new DateTime (1970, 1, 1).AddMilliseconds (milliseconds).ToLocalTime ();
 					// ParseExact throws if activeFrom does not match dateFormat. The date parses
 					// as midnight, and the comparison is strictly after.
 					DateTime to = DateTime.ParseExact( this.activeFrom, this.dateFormat, CultureInfo.InvariantCulture);

@@ -19,8 +19,6 @@ namespace DraroTro {
 
 
 
-		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
@@ -42,7 +40,6 @@ namespace DraroTro {
 
 
 		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-		AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");
 		AndroidJavaObject fileObject = new AndroidJavaObject ("java.io.File", imagePath);
 		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileObject);
 
