@@ -27,8 +27,8 @@ namespace SylaVio {
 
     void Start () {
 
-        // -1 is SleepTimeout.NeverSleep, so the screen never dims during play.
-        Screen.sleepTimeout = -1;
+        // The screen never dims during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // A failure in ad setup is only logged, so the analytics setup below still runs.
         try

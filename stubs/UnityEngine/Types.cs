@@ -99,6 +99,10 @@ namespace UnityEngine {
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 	}
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	public enum KeyCode { None, Escape }
 
 	public static class Input {
