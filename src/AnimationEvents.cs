@@ -122,9 +122,9 @@ public class AnimationEvents : MonoBehaviour {
     {
         // By default GetComponentsInChildren also returns the container's own system but skips
         // inactive children.
-        foreach (ParticleSystem a in stars_particle_container.GetComponentsInChildren<ParticleSystem>())
+        foreach (ParticleSystem particle in stars_particle_container.GetComponentsInChildren<ParticleSystem>())
         {
-            a.Play();
+            particle.Play();
         }
     }
 }

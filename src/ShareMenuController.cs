@@ -36,7 +36,7 @@ public class ShareMenuController : MonoBehaviour
 		// Save slot 0 decides the flow. With no save the game starts at once; otherwise the
 		// continue panel is shown.
 		if (!SaveSystem.DoesSaveExist(0)) {
-			((ICommon)FRSingleton<Common>.Instance).GetGameAnalytics().LogEvent("GamePlay", "New Game");
+			FRSingleton<Common>.Instance.GetGameAnalytics().LogEvent("GamePlay", "New Game");
 			GameObject.Instantiate(this.loadingGO, this.transform);
 			KickStarter.sceneChanger.ChangeScene( new SceneInfo(ChooseSceneBy.Name, this.gameSceneName, 0), true, false);
 		}
@@ -49,14 +49,14 @@ public class ShareMenuController : MonoBehaviour
 			Button cancelButton = this.continuePanel.transform.Find("cancelButton").GetComponent<Button>();
 
 			continueButton.onClick.AddListener( () => {
-				((ICommon)FRSingleton<Common>.Instance).GetGameAnalytics().LogEvent("GamePlay", "Continue Game");
+				FRSingleton<Common>.Instance.GetGameAnalytics().LogEvent("GamePlay", "Continue Game");
 				GameObject.Instantiate(this.loadingGO, this.transform);
 				SaveSystem.LoadAutoSave();
 			});
 
 			newGameButton.onClick.AddListener( () => {
 				GameObject.Instantiate(this.loadingGO, this.transform);
-				((ICommon)FRSingleton<Common>.Instance).GetGameAnalytics().LogEvent("GamePlay", "Restart Game");
+				FRSingleton<Common>.Instance.GetGameAnalytics().LogEvent("GamePlay", "Restart Game");
 				// Deletes save 0 before loading, so the next menu visit starts a new game
 				// directly.
 				KickStarter.saveSystem.DeleteSave(0, 0, false);

@@ -59,18 +59,18 @@ namespace AC
 		override public float Run ()
 		{
 			if (useValue == BoolValue.True && variableID != -1) {
-				GVar temp;
+				GVar variable;
 				// Asset-file lists have no scene to hold locals, so they always read a global.
 				if (location == VariableLocation.Local && !isAssetFile)
 				{
-					temp = LocalVariables.GetVariable (variableID, localVariables);
+					variable = LocalVariables.GetVariable (variableID, localVariables);
 				}
 				else
 				{
-					temp = GlobalVariables.GetVariable (variableID);
+					variable = GlobalVariables.GetVariable (variableID);
 				}
 				// The variable's integer value travels as the event's long value.
-				Common.Instance.GetGameAnalytics ().LogEvent (categoryName, eventName, string.Empty, (long)temp.val);
+				Common.Instance.GetGameAnalytics ().LogEvent (categoryName, eventName, string.Empty, variable.val);
 
 			} else {
 					                    
